@@ -1,0 +1,17 @@
+using iText.Layout.Element;
+using iText.Kernel.Font;
+
+namespace HRManagerApp
+{
+    public static class Extensions
+    {
+        // Imposta grassetto su un paragrafo usando il font standard iText7
+        public static Paragraph SetBold(this Paragraph paragraph)
+        {
+            // A new font object is created on every call. Helvetica-Bold is a standard PDF font,
+            // so no font file is needed.
+            PdfFont boldFont = PdfFontFactory.CreateFont("Helvetica-Bold");
+            return paragraph.SetFont(boldFont);
+        }
+    }
+}
