@@ -85,7 +85,8 @@ namespace HRManagerApp
                 Padding = new Padding(10)
             };
 
-            Button btnSalva = new Button { Text = "Salva", DialogResult = DialogResult.OK };
+            // Salva sets OK itself once the fields pass, so a rejected save keeps the form open.
+            Button btnSalva = new Button { Text = "Salva" };
             Button btnCan = new Button { Text = "Annulla", DialogResult = DialogResult.Cancel };
 
             // With RightToLeft flow, Salva sits at the right edge and Annulla to its left.
@@ -102,9 +103,6 @@ namespace HRManagerApp
                     string.IsNullOrWhiteSpace(txtCF.Text))
                 {
                     MessageBox.Show("Compila tutti i campi obbligatori (Nome, Cognome, Email, Codice Fiscale).", "Attenzione");
-                    // The button's DialogResult has already set OK before this handler runs.
-                    // Resetting it to None keeps the form open for correction.
-                    this.DialogResult = DialogResult.None;
                     return;
                 }
 
@@ -119,7 +117,7 @@ namespace HRManagerApp
                 Dipendente.CittaNascita = txtCitta.Text.Trim();
                 Dipendente.CodiceFiscale = txtCF.Text.Trim();
 
-                this.Close();
+                this.DialogResult = DialogResult.OK;
             };
 
             // The Fill table is added before the Bottom panel, which is then laid out first. The
