@@ -16,5 +16,10 @@ namespace HRManagerApp
         /// </summary>
         public double Quantita { get; set; }
         public string Stato { get; set; } = "";
+
+        public override string ToString()
+        {
+            return $"[{DataRichiesta:dd/MM/yyyy}] {Tipo} - {Quantita} gg - Stato: {Stato}";
+        }
     }
 }
