@@ -86,7 +86,7 @@ namespace HRManagerApp
             var layout = new FlowLayoutPanel
             {
                 Dock = DockStyle.Fill,
-                FlowDirection = FlowDirection.TopDown,
+                FlowDirection = FlowDirection.LeftToRight,
                 Padding = new Padding(20),
                 BackColor = Color.Transparent,
                 AutoScroll = true
