@@ -47,7 +47,7 @@ namespace HRManagerApp
 
         private void BtnAggiungi_Click(object sender, EventArgs e)
         {
-            var frm = new AggiungiRichiestaForm(_dipendente.Id);
+            using var frm = new AggiungiRichiestaForm(_dipendente.Id);
             // The list is rebuilt only after a confirmed dialog, and rebuilding clears the current
             // selection.
             if (frm.ShowDialog() == DialogResult.OK)
@@ -58,7 +58,7 @@ namespace HRManagerApp
         {
             if (!(lstRichieste.SelectedItem is RichiestaFeriePermesso r)) return;
 
-            var frm = new GestioneRichiestaForm(r);
+            using var frm = new GestioneRichiestaForm(r);
             if (frm.ShowDialog() == DialogResult.OK)
                 CaricaRichieste();
         }

@@ -75,7 +75,7 @@ namespace HRManagerApp
 
         private void BtnAggiungi_Click(object sender, EventArgs e)
         {
-            var f = new DipendenteForm(null);
+            using var f = new DipendenteForm(null);
             if (f.ShowDialog() == DialogResult.OK)
             {
                 HRDatabase.InserisciDipendente(f.Dipendente);
@@ -89,7 +89,7 @@ namespace HRManagerApp
             // nothing and shows no message.
             if (lstDipendenti.SelectedItem is not Employee d) return;
 
-            var f = new DipendenteForm(d);
+            using var f = new DipendenteForm(d);
             if (f.ShowDialog() == DialogResult.OK)
             {
                 // Only f.Dipendente is saved. The update is keyed by its Id, so that object must
@@ -117,7 +117,7 @@ namespace HRManagerApp
         {
             if (lstDipendenti.SelectedItem is Employee d)
             {
-                var form = new PresenzeForm(d);
+                using var form = new PresenzeForm(d);
                 form.ShowDialog();
             }
         }
@@ -126,14 +126,14 @@ namespace HRManagerApp
         {
             if (lstDipendenti.SelectedItem is Employee d)
             {
-                var form = new FeriePermessiForm(d);
+                using var form = new FeriePermessiForm(d);
                 form.ShowDialog();
             }
         }
 
         private void BtnReport_Click(object sender, EventArgs e)
         {
-            var form = new ReportForm();
+            using var form = new ReportForm();
             form.ShowDialog();
         }
 

@@ -58,7 +58,7 @@ namespace HRManagerApp
 
         private void BtnAggiungi_Click(object sender, EventArgs e)
         {
-            var form = new AggiungiPresenzaForm(_dipendente.Id);
+            using var form = new AggiungiPresenzaForm(_dipendente.Id);
             if (form.ShowDialog() == DialogResult.OK)
                 CaricaPresenze();
         }
