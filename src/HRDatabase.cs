@@ -52,12 +52,12 @@ namespace HRManagerApp
 
             // The three tables have no foreign keys. EmployeeId in Presenze and FeriePermessi is a
             // plain integer that nothing ties to Dipendenti.Id.
-            using var cmd1 = new SqliteCommand(sqlDip, conn);
-            using var cmd2 = new SqliteCommand(sqlPres, conn);
-            using var cmd3 = new SqliteCommand(sqlFerie, conn);
-            cmd1.ExecuteNonQuery();
-            cmd2.ExecuteNonQuery();
-            cmd3.ExecuteNonQuery();
+            using var cmdDip = new SqliteCommand(sqlDip, conn);
+            using var cmdPres = new SqliteCommand(sqlPres, conn);
+            using var cmdFerie = new SqliteCommand(sqlFerie, conn);
+            cmdDip.ExecuteNonQuery();
+            cmdPres.ExecuteNonQuery();
+            cmdFerie.ExecuteNonQuery();
         }
 
         /// <summary>
