@@ -10,8 +10,7 @@ namespace HRManagerApp
         {
             // A new font object is created on every call. Helvetica-Bold is a standard PDF font,
             // so no font file is needed.
-            PdfFont boldFont = PdfFontFactory.CreateFont("Helvetica-Bold");
-            return paragraph.SetFont(boldFont);
+            return paragraph.SetFont(PdfFontFactory.CreateFont("Helvetica-Bold"));
         }
     }
 }

@@ -40,8 +40,7 @@ namespace HRManagerApp
         private void CaricaRichieste()
         {
             lstRichieste.Items.Clear();
-            var richieste = HRDatabase.GetRichiesteByDipendente(_dipendente.Id);
-            foreach (var r in richieste)
+            foreach (var r in HRDatabase.GetRichiesteByDipendente(_dipendente.Id))
                 lstRichieste.Items.Add(r);
         }
 
